@@ -91,7 +91,7 @@ namespace zenrobex
                 i = 0;
                 for (; i < celda; i++)
                 {
-                    dib_col[inicio + i] = Color.TransparentBlack;
+                    dib_col[inicio + i] = Color.Transparent;
                 }
                 inicio += celda * tamx;
             }
