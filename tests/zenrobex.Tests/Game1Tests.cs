@@ -16,6 +16,8 @@ namespace zenrobex.Tests
 
         public Game1Tests()
         {
+            // One Update of 16 ms per RunOneFrame, however slow the machine.
+            juego.MaxElapsedTime = juego.TargetElapsedTime;
             juego.RunOneFrame();
             jugador = campo<dat_jugador[]>("jugador");
             map = campo<mapa>("map");
@@ -69,7 +71,7 @@ namespace zenrobex.Tests
             Assert.Equal(700, juego.GraphicsDevice.PresentationParameters.BackBufferHeight);
             Assert.NotNull(campo<object>("pan_titulo"));
             Assert.NotNull(campo<object>("font_ganador"));
-            Assert.Equal(1, Array.FindAll(jugador, j => j.tipo == dat_jugador.tipos.pacman).Length);
+            Assert.Single(jugador, j => j.tipo == dat_jugador.tipos.pacman);
         }
 
         [Fact]
