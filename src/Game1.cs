@@ -310,6 +310,7 @@ namespace zenrobex
                         for (int i = 0; i < numjugadores; i++)
                         {
                             jugador[i].puntos = 0;
+                            cambioPower[i] = true;
                             if (jugador[i].tipo == dat_jugador.tipos.pacman)
                             {
                                 jugador[i].setPosA(dat_jugador.tipos.pacman, ref map, 0);
@@ -326,6 +327,7 @@ namespace zenrobex
                             ias[i].resetCamino();
                         }
                         timer = 0;
+                        pacmanPower = false;
                         ganador = -1;
                     }
                     else

@@ -32,8 +32,8 @@ namespace zenrobex
         public IA(ref dat_jugador jugador, ref mapa _map)
         {
             jug = jugador;
-            // Usa la hora como semilla.
-            r = new Random(DateTime.Now.Millisecond);
+            // Una semilla distinta para cada IA.
+            r = new Random();
             map = _map;
             origboolmap = new bool[map.tamy, map.tamx];
             boolmap = new bool[map.tamy, map.tamx];
@@ -267,8 +267,11 @@ namespace zenrobex
                 }
                 crearCamino(sp[0], sp[1]);
             }
+            // If the search found no route, camino is empty: the actor waits and searches again on
+            // the next call.
+            if (camino.Count() == 0)
+                return;
             caminando = true;
-            // If the search found no route, camino is empty and this index is -1, which throws.
             jug.dir_actual = camino[camino.Count() - 1];
             camino.RemoveAt(camino.Count() - 1);
         }

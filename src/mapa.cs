@@ -123,7 +123,7 @@ namespace zenrobex
         /// <summary>
         /// Line j is row j and character i is column i. Lines longer than tamx, or more than tamy
         /// lines, go past the grid and throw. Cells missing from short lines keep their previous
-        /// values. The reader is not closed here.
+        /// values.
         /// </summary>
         void loadMapa(string fi)
         {
@@ -172,6 +172,7 @@ namespace zenrobex
                 }
                 j++;
             }
+            tr.Close();
             // numRestantes counts down as pellets are eaten. numPastillas - numRestantes is the
             // number eaten so far.
             numRestantes = numPastillas;
@@ -278,7 +279,7 @@ namespace zenrobex
         public int pildora(int x, int y)
         {
             // Pildora, power, u otra cosa
-            if (x < 0 || y < 0 || x > tamx || y > tamy)
+            if (x < 0 || y < 0 || x >= tamx || y >= tamy)
                 return 0; // fuera de rango
             if (map_act[y, x] == tipos.pastilla)
                 return 1;

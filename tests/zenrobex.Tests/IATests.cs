@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -18,6 +19,23 @@ namespace zenrobex.Tests
 
             ia.siguiente(ref pac, false);
             Assert.Equal(dat_jugador.direcciones.izquierda, fan.dir_actual);
+        }
+
+        [Fact]
+        public void sin_camino_hasta_el_pacman_el_fantasma_espera()
+        {
+            // The ghost is shut in a room of two cells and the pacman in another, so no search
+            // finds a route.
+            string fichero = Path.GetTempFileName();
+            File.WriteAllLines(fichero, new[] { "1111111", "1001001", "1111111" });
+            mapa cerrado = new mapa(fichero, 7, 3, 32);
+            dat_jugador pac = new dat_jugador(4, 1, dat_jugador.tipos.pacman, Color.Yellow);
+            dat_jugador fan = new dat_jugador(1, 1, dat_jugador.tipos.fantasma, Color.Red);
+            IA ia = new IA(ref fan, ref cerrado);
+
+            ia.siguiente(ref pac, false);
+            Assert.Equal(dat_jugador.direcciones.parado, fan.dir_actual);
+            File.Delete(fichero);
         }
 
         [Fact]
