@@ -170,7 +170,7 @@ namespace zenrobex
 
             // random
             Random rnd = new Random();
-            int randomnum = rnd.Next(4);
+            int randomnum = rnd.Next(numjugadores);
             jugador[randomnum].tipo = dat_jugador.tipos.pacman;
 
             // The chosen pacman is moved to the pacman start. If it was not player 0, player 0

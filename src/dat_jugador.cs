@@ -145,7 +145,7 @@ namespace zenrobex
                 cx = (int)map.init_pac.X;
                 cy = (int)map.init_pac.Y;
             }
-            else if ((int)tip == (int)tipos.fantasma)
+            else if (tip == tipos.fantasma)
             {
                 cx = (int)map.init_fan[numfan].X;
                 cy = (int)map.init_fan[numfan].Y;
