@@ -150,8 +150,8 @@ namespace zenrobex
             // Intenta ir en todos los sentidos posibles.
             int sent = inicial;
             caminoRestante--;
-            // Marks the cell so it cannot be visited twice on the current branch. Line 656 clears
-            // it on backtrack so other branches can still use it.
+            // Marks the cell so it cannot be visited twice on the current branch. The end of paso
+            // clears it on backtrack so other branches can still use it.
             boolmap[cy, cx] = true; // Marca la celda, impidiendo llegar antes 
             // por el mismo camino.
             do
